@@ -10,7 +10,7 @@ public class InteractiveObject : MonoBehaviour {
 	
 	// Update is called once per frame
 	protected virtual void Update () {
-        if (GameManager.Instance.state != GameManager.State.Play)
+        if (GameManager.Instance.state != GameManager.State.Normal)
         {
             return;
         }

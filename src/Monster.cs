@@ -21,7 +21,7 @@ public class Monster : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-        if (GameManager.Instance.state != GameManager.State.Play)
+        if (GameManager.Instance.state != GameManager.State.Normal)
         {
             return;
         }
@@ -62,6 +62,8 @@ public class Monster : MonoBehaviour {
     }
     public void Die()
     {
+        // A monster standing in a room leaves it, so no camera shows it once it is dead.
+        if (isActive) currentRoom.monster = null;
         isActive = false;
         StopAllCoroutines();
         Debug.Log("Monster" + monsterID + " was destroyed.");
@@ -71,7 +73,7 @@ public class Monster : MonoBehaviour {
         while (true)
         {       
             // The loop stops once play ends; Born has to be called again to restart it.
-            if (GameManager.Instance.state != GameManager.State.Play)
+            if (GameManager.Instance.state != GameManager.State.Normal)
             {             
                 yield break;
             }
