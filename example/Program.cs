@@ -63,11 +63,17 @@ public static class Program
 		Image image = g.GetComponent<Image>();
 		Light light = g.GetComponent<Light>();
 		Renderer renderer = g.GetComponent<Renderer>();
+		Door door = g.GetComponent<Door>();
 		if (text != null) line += " \"" + text.text + "\"";
 		if (image != null) line += " image" + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.##") : "")
 			+ (image.color.Equals(new Color(1, 1, 1)) ? "" : " color " + image.color) + (image.sprite == null ? "" : " sprite " + image.sprite.name);
 		if (light != null) line += " light " + (light.enabled ? "on " + light.color : "off");
 		if (renderer != null) line += " material " + (renderer.material.mainTexture == null ? "" : renderer.material.mainTexture.name + " ") + renderer.material.color;
+		if (door != null)
+		{
+			AnimationState clip = g.GetComponent<Animation>()[door.clip.name];
+			line += " clip time " + clip.time + " speed " + clip.speed;
+		}
 		Console.WriteLine(line);
 		for (int i = 0; i < g.transform.childCount; i++) Look(g.transform.GetChild(i).gameObject, indent + "  ");
 	}

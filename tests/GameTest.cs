@@ -40,6 +40,7 @@ public abstract class GameTest : IDisposable
 	{
 		Boot();
 		Click("Play");
+		Engine.Step();
 		return GameManager.Instance;
 	}
 

@@ -63,6 +63,7 @@ public class MenuTests : GameTest
 		Assert.Equal(1, Application.loadedLevel);
 		Click("Pause");
 		Click("Menu");
+		Engine.Step();
 		Assert.Equal("4", Text("EnergyBar"));
 		MainMenu.Instance.hasLevels = true;
 		Click("Play");
@@ -84,6 +85,7 @@ public class MenuTests : GameTest
 		Click("level2");
 		Assert.True(Shown("LevelsPanel"));
 		Click("level1");
+		Engine.Step();
 		Assert.Equal(1, Application.loadedLevel);
 	}
 
@@ -97,6 +99,7 @@ public class MenuTests : GameTest
 			Click("Pause");
 			Click("Menu");
 		}
+		Engine.Step();
 		Assert.Equal("0", Text("EnergyBar"));
 		Boot();
 		Assert.Equal("Low energy. Please wait...", Text("Notify"));
@@ -142,9 +145,11 @@ public class MenuTests : GameTest
 	{
 		Boot(() => Engine.scenes.Add(Scenes.Night));
 		Click("Play");
+		Engine.Step();
 		GameManager gm = GameManager.Instance;
 		Click("Pause");
 		Click("Restart");
+		Engine.Step();
 		Assert.NotSame(gm, GameManager.Instance);
 		Assert.Equal((1, 1f), (Application.loadedLevel, Time.timeScale));
 		GameMenu.Instance.OnNextLevel();
@@ -155,6 +160,7 @@ public class MenuTests : GameTest
 		Assert.Equal(2, Application.loadedLevel);
 		Click("Pause");
 		Click("Menu");
+		Engine.Step();
 		Assert.Equal(0, Application.loadedLevel);
 	}
 
@@ -180,6 +186,7 @@ public class MenuTests : GameTest
 		LevelsInfo.SetProgress(1, 2);
 		Boot(() => Engine.scenes.Add(Scenes.Night));
 		Click("Play");
+		Engine.Step();
 		GameMenu.Instance.OnEnd(4, -1);
 		Engine.Wait(3);
 		Assert.True(Shown("Next"));
@@ -187,6 +194,7 @@ public class MenuTests : GameTest
 		Assert.Equal(0, LevelsInfo.GetProgress(1));
 		Assert.All(GameMenu.Instance.stars, s => Assert.Equal("empty", s.sprite.name));
 		Click("Restart");
+		Engine.Step();
 		GameMenu.Instance.OnEnd(false);
 		Engine.Wait(3);
 		Assert.Equal("Level lost", Text("FinalLabel"));

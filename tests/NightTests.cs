@@ -81,7 +81,7 @@ public class NightTests : GameTest
 		Assert.Equal("Restart game after 10 seconds...", Text("EndMessage"));
 		Engine.Wait(9);
 		Assert.Equal("Restart game after 1 seconds...", Text("EndMessage"));
-		Engine.Wait(1);
+		Engine.Wait(1.1f);
 		Assert.NotSame(gm, GameManager.Instance);
 		Assert.Equal(0, GameManager.Instance.currentNight);
 	}

@@ -204,10 +204,11 @@ namespace UnityEngine
 			foreach (GameObject d in Tree(g)) { d.inScene = false; objects.Remove(d); }
 		}
 
-		/// One frame: Start for new behaviours, the frame's input, Update, coroutines, its end, then
-		/// Start for what it woke.
+		/// One frame: the scene asked for in the frame before, Start for new behaviours, the frame's
+		/// input, Update, coroutines, then what was destroyed goes and what was woken starts.
 		public static void Step(Action input = null)
 		{
+			LoadAskedFor();
 			Time.unscaledDeltaTime = frame;
 			Time.deltaTime = frame * Time.timeScale;
 			time += Time.deltaTime;
@@ -221,7 +222,8 @@ namespace UnityEngine
 			}
 			routines.RemoveAll(c => c.done);
 			keys.Clear();
-			EndFrame();
+			foreach (GameObject g in destroyQueue.OfType<GameObject>()) { Prefab(g); g.transform.SetParent(null); }
+			destroyQueue.Clear();
 			Starts();
 		}
 
@@ -232,17 +234,13 @@ namespace UnityEngine
 				if (!b.started && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
 		}
 
-		/// Destroys what was destroyed during the frame, then loads the scene asked for.
-		public static void EndFrame()
+		/// LoadLevel replaces the scene once the frame that asked for it has been shown.
+		static void LoadAskedFor()
 		{
-			foreach (GameObject g in destroyQueue.OfType<GameObject>()) { Prefab(g); g.transform.SetParent(null); }
-			destroyQueue.Clear();
-			if (nextLevel >= 0)
-			{
-				int index = nextLevel;
-				nextLevel = -1;
-				Load(index);
-			}
+			if (nextLevel < 0) return;
+			int index = nextLevel;
+			nextLevel = -1;
+			Load(index);
 		}
 
 		public static void Wait(float seconds)
@@ -264,6 +262,7 @@ namespace UnityEngine
 		/// A frame with a click: the object's UI Button, else OnMouseDown on its behaviours.
 		public static bool Click(string name)
 		{
+			LoadAskedFor();
 			GameObject g = Find(name);
 			if (g == null) return false;
 			UI.Button button = g.GetComponent<UI.Button>();

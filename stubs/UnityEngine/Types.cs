@@ -106,7 +106,7 @@ namespace UnityEngine
 		public static int loadedLevel { get { return Engine.level; } }
 		public static int levelCount { get { return Engine.scenes.Count; } }
 
-		/// The scene is replaced at the end of the frame.
+		/// The scene is replaced once this frame has been shown.
 		public static void LoadLevel(int index) { Engine.nextLevel = index; }
 
 		public static void Quit()
