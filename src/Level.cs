@@ -32,9 +32,10 @@ public class Level : MonoBehaviour
 		label.text = levelID.ToString();
 		lockIcon.SetActive(!unlocked);
 		starsContainer.SetActive(useStars);
+		int progress = LevelsInfo.GetProgress(levelID);
 		for (int i = 0; i < stars.Length; i++)
 		{
-			stars[i].sprite = (i < LevelsInfo.GetProgress(levelID)) ? fill : empty;
+			stars[i].sprite = (i < progress) ? fill : empty;
 		}
 		GetComponent<Button>().onClick.AddListener(OnClick);
 	}

@@ -198,7 +198,7 @@ namespace UnityEngine
 			Console.WriteLine("scene " + index + " loaded");
 		}
 
-		/// Takes a tree out of the scene, to be cloned by Instantiate.
+		/// Takes a tree out of the scene: a prefab, to be cloned by Instantiate, or a destroyed object.
 		public static void Prefab(GameObject g)
 		{
 			foreach (GameObject d in Tree(g)) { d.inScene = false; objects.Remove(d); }
