@@ -134,7 +134,9 @@ public static class Scenes
 		menu.empty = empty;
 		menu.fill = fill;
 		// Office content that hides with the in-game menu; the doors and the panel keep working.
-		Obj("Content").AddComponent<ContentDisabler>();
+		GameObject content = Obj("Content");
+		content.AddComponent<ContentDisabler>();
+		Obj("Props", content);
 
 		GameObject sound = Obj("SoundPlayer");
 		sound.AddComponent<AudioSource>();

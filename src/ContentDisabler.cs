@@ -9,7 +9,9 @@ public class ContentDisabler : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Once inactive, Update stops running, so this object never reactivates itself.
-		gameObject.SetActive(GameMenu.Instance.state == GameMenu.State.Normal);
+		// Hides the children rather than this object, so Update keeps running and shows them again.
+		foreach (Transform child in transform) {
+			child.gameObject.SetActive(GameMenu.Instance.state == GameMenu.State.Normal);
+		}
 	}
 }

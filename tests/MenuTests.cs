@@ -129,7 +129,7 @@ public class MenuTests : GameTest
 		Engine.Wait(20);
 		Assert.Equal(clock, Text("TimeLabel"));
 		Assert.Equal(said, log.ToString());
-		Assert.False(Shown("Content"));
+		Assert.False(Shown("Props"));
 		Click("Resume");
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(Shown("GamePanel") && Shown("UserPanel"));
@@ -137,7 +137,7 @@ public class MenuTests : GameTest
 		Assert.False(MApplication.instance.pause);
 		Engine.Wait(5);
 		Assert.Equal("Night  1  1:00 AM", Text("TimeLabel"));
-		Assert.False(Shown("Content"));
+		Assert.True(Shown("Props"));
 	}
 
 	[Fact]

@@ -89,7 +89,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Transform : Component
+	public class Transform : Component, IEnumerable
 	{
 		internal List<Transform> children = new List<Transform>();
 		public Transform parent { get; private set; }
@@ -97,6 +97,8 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 
 		public Transform GetChild(int index) { return children[index]; }
+
+		public IEnumerator GetEnumerator() { return children.GetEnumerator(); }
 
 		public void SetParent(Transform parent, bool worldPositionStays = true)
 		{
